@@ -1,0 +1,19 @@
+using System.Security.Principal;
+using System.Windows.Controls;
+
+namespace HeroesVLobby.GameWindow.DraftPages.Bargaining
+{
+    /// <summary>
+    /// Interaction logic for BargainingView.xaml
+    /// </summary>
+    public partial class BargainingView : UserControl
+    {
+        /// <summary>
+        /// The constructor only loads the page's XAML layout.
+        /// </summary>
+        public BargainingView()
+        {
+            InitializeComponent();
+        }
+    }
+}

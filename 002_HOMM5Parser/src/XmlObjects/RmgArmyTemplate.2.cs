@@ -1,0 +1,5 @@
+using HOMM5.Parser.Enums;
+
+namespace HOMM5.Parser.XmlObjects
+{
+}

@@ -1,0 +1,4 @@
+namespace HOMM5.Parser.XmlObjects
+{
+
+}
