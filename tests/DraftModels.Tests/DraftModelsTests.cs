@@ -11,7 +11,7 @@ public class DraftModelsTests
     {
         var descriptor = DraftModelsReflection.Descriptor;
 
-        Assert.Equal(new[] { "google/protobuf/wrappers.proto", "google/protobuf/timestamp.proto", "Enums.proto", "Common.proto" },
+        Assert.Equal(new[] { "google/protobuf/wrappers.proto", "google/protobuf/timestamp.proto", "Enums.proto", "Common.proto", "LobbyEnums.proto", "HeroTypeEnum.proto" },
             descriptor.Dependencies.Select(x => x.Name));
         Assert.Same(EnumsReflection.Descriptor, GameState.Descriptor.FindFieldByName("Status").EnumType.File);
     }
