@@ -27,7 +27,7 @@ public static class ParserExtencions
     /// Null gives an empty string. Removes one leading U+FEFF character, then optionally turns the
     /// game's markup into HTML.
     /// </summary>
-    public static string FixStringLeadingBytes(string? s, CommonEncodings encoding = CommonEncodings.UTF16, bool removeTags = true)
+    public static string FixStringLeadingBytes(this string? s, CommonEncodings encoding = CommonEncodings.UTF16, bool removeTags = true)
     {
         if (s == null)
         {

@@ -51,7 +51,7 @@ public class ParsingManager : IParsingManager
             {
                 // dynamic binds Parse at run time. A parser without Parse(FilesDatabase) throws
                 // RuntimeBinderException here.
-                dynamic parser = parsersFactory.GetParser(outputModel);
+                dynamic parser = parsersFactory.GetParser((dynamic)outputModel);
                 if (parser != null)
                 {
                     var models = parser.Parse(filesDatabase);

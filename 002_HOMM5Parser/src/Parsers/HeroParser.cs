@@ -54,7 +54,7 @@ namespace HOMM5.Parser.Parsers
                     {
                         // Hero files go through FixStringLeadingBytes before parsing, unlike the
                         // group files.
-                        var doc2 = XDocument.Parse(document.FixStringLeadingBytes());
+                        var doc2 = XDocument.Parse(document.FixStringLeadingBytes(removeTags: false));
                         var heroObject = (AdvMapHeroShared)heroSerializer.Deserialize(doc2.CreateReader())!;
 
                         var collectedObject = new CollectedHeroObject

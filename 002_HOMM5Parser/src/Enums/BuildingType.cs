@@ -1,0 +1,31 @@
+namespace HOMM5.Parser.Enums;
+
+public enum BuildingType
+{
+    TB_TOWN_HALL,
+    TB_FORT,
+    TB_MARKETPLACE,
+    TB_SHIPYARD,
+    TB_TAVERN,
+    TB_BLACKSMITH,
+    TB_MAGIC_GUILD,
+    TB_DWELLING_1,
+    TB_DWELLING_2,
+    TB_DWELLING_3,
+    TB_DWELLING_4,
+    TB_DWELLING_5,
+    TB_DWELLING_6,
+    TB_DWELLING_7,
+    TB_GRAIL,
+    TB_SPECIAL_0,
+    TB_SPECIAL_1,
+    TB_SPECIAL_2,
+    TB_SPECIAL_3,
+    TB_SPECIAL_4,
+    TB_SPECIAL_5,
+    TB_SPECIAL_6,
+    TB_SPECIAL_7,
+    TB_SPECIAL_8,
+    TB_SPECIAL_9,
+    TB_SPECIAL_10,
+}
