@@ -25,7 +25,7 @@ namespace HeroesVLobby.GameWindow
 
             // Confirmation is skipped once the game is launched or a save is launching, so leaving
             // then happens at once without a dialog.
-            if (gameWindowStore.CurrentGameStatus.Value is not(Enums.GameStatus.Launched or Enums.GameStatus.SavingLauched))
+            if (gameWindowStore.CurrentGameStatus.Value is not(global::Enums.GameStatus.Launched or global::Enums.GameStatus.SavingLauched))
             {
                 var result = NativeDialogResult.Accept;
                 var caption = AppLocalization.ClientQueryString("CLIENT/GAME_WINDOW/DIALOG/CONFIRM");

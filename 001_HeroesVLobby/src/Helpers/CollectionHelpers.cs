@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Enums;
 using FileServiceContracts;
+using HeroesVLobby.Enums;
 using HeroesVLobby.Managers;
 using HeroesVLobby.IoC;
 

@@ -21,7 +21,7 @@ namespace HeroesVLobby.Settings
         {
             // This uses the stored version, which only changes after a successful setup, not
             // whatever the dropdown shows.
-            KernelHelper.Get<GrpcConnectionManager>().ShowGameVersionDescription(UserSettings.GameVersion, Enums.GameInfoType.Download);
+            KernelHelper.Get<GrpcConnectionManager>().ShowGameVersionDescription(UserSettings.GameVersion, global::Enums.GameInfoType.Download);
         }
 
         private void StartGame_OnClick(object sender, RoutedEventArgs e)

@@ -51,14 +51,14 @@ public class PlayerCastleTypeConverter : IMultiValueConverter
             id = values[2] as long?;
         }
 
-        if (heroType.HasValue && heroType.Value != HeroType.None &&
+        if (heroType.HasValue && heroType.Value != HeroType.Unknown &&
             HeroImagePaths.HeroPathsByType.TryGetValue(heroType.Value, out var heroImagePath))
         {
             return heroImagePath;
         }
 
         if (castleType.HasValue &&
-            castleType.Value != CastleType.None &&
+            castleType.Value != CastleType.Undefined &&
             CastleImagePaths.PathByCastleType.TryGetValue(castleType.Value, out var castleImagePath))
         {
             return castleImagePath;
@@ -82,6 +82,6 @@ public class PlayerCastleTypeConverter : IMultiValueConverter
             }
         }
 
-        return HeroImagePaths.GetImagePath(HeroType.None);
+        return HeroImagePaths.GetImagePath(HeroType.Unknown);
     }
 }

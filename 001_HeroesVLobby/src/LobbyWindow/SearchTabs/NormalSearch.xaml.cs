@@ -70,7 +70,7 @@ public class NormalSearchStore
                 // A missing count falls back to Two. The queue request uses the same fallback, so
                 // keep the two in step.
                 userSettings.SearchTabSelection.AmountOfPlayers =
-                    SelectedAmountOfPlayers.Value.GetValueOrDefault(Enums.AmountOfPlayers.Two);
+                    SelectedAmountOfPlayers.Value.GetValueOrDefault(global::Enums.AmountOfPlayers.Two);
                 // A null tag is stored as an empty string, as it is in the request.
                 userSettings.SearchTabSelection.Tag = Tag.Value ?? string.Empty;
             });
@@ -83,7 +83,7 @@ public class NormalSearchStore
                     GameVersion = SelectedGameVersion.Value.GetValueOrDefault(),
                     SearchType = Enums.SearchType.Normal,
                     Tag = Tag.Value ?? string.Empty,
-                    AmountOfPlayers = SelectedAmountOfPlayers.Value.GetValueOrDefault(Enums.AmountOfPlayers.Two)
+                    AmountOfPlayers = SelectedAmountOfPlayers.Value.GetValueOrDefault(global::Enums.AmountOfPlayers.Two)
                 }
             });
             KernelHelper.Get<LobbyWindowStore>().ChangeSearchState(true);
@@ -123,13 +123,13 @@ public class NormalSearchStore
         if (gameVersion is GameVersion.HotaBeta or GameVersion.Horn or GameVersion.HotaStable or GameVersion.AbsoluteHota
             or GameVersion.HotaStable5XX or GameVersion.HotaBeta5XX)
         {
-            AmountOfPlayers.Add(Enums.AmountOfPlayers.Two);
-            AmountOfPlayers.Add(Enums.AmountOfPlayers.Three);
-            AmountOfPlayers.Add(Enums.AmountOfPlayers.Four);
+            AmountOfPlayers.Add(global::Enums.AmountOfPlayers.Two);
+            AmountOfPlayers.Add(global::Enums.AmountOfPlayers.Three);
+            AmountOfPlayers.Add(global::Enums.AmountOfPlayers.Four);
         }
         else
         {
-            AmountOfPlayers.Add(Enums.AmountOfPlayers.Two);
+            AmountOfPlayers.Add(global::Enums.AmountOfPlayers.Two);
         }
 
         IsAmountOfPlayersSelectorEnabled.Value = AmountOfPlayers.Count > 1;

@@ -93,7 +93,7 @@ public class RankedSearchStore
                 {
                     GameVersion = SelectedGameVersion.Value.GetValueOrDefault(),
                     SearchType = Enums.SearchType.Ranked,
-                    AmountOfPlayers = Enums.AmountOfPlayers.Two,
+                    AmountOfPlayers = global::Enums.AmountOfPlayers.Two,
                     RankedQueueMode = SelectedRankedQueueMode.Value,
                 }
             });

@@ -44,11 +44,11 @@ namespace HeroesVLobby.GameWindow.DraftPages.DraftVote
         {
             if (IsBargaining.Value)
             {
-                return global::Enums.DraftType.Bargained;
+                return global::Enums.DraftType.Bargaining;
             }
             if (IsPickBan.Value)
             {
-                return global::Enums.DraftType.PickAndBan;
+                return global::Enums.DraftType.PickBan;
             }
 
             if (IsFullRandom.Value)
@@ -58,7 +58,7 @@ namespace HeroesVLobby.GameWindow.DraftPages.DraftVote
 
             if (IsStrikingOut.Value) 
             {
-                return global::Enums.DraftType.StrikingOut;
+                return global::Enums.DraftType.Strikeout;
             }
 
             if (IsHeroDraft.Value)
@@ -90,15 +90,15 @@ namespace HeroesVLobby.GameWindow.DraftPages.DraftVote
                     IsFullRandom.Value = true;
                     IsEnabled.Value = false;
                     break;
-                case global::Enums.DraftType.PickAndBan:
+                case global::Enums.DraftType.PickBan:
                     IsPickBan.Value = true;
                     IsEnabled.Value = false;
                     break;
-                case global::Enums.DraftType.Bargained:
+                case global::Enums.DraftType.Bargaining:
                     IsBargaining.Value = true;
                     IsEnabled.Value = false;
                     break;
-                case global::Enums.DraftType.StrikingOut:
+                case global::Enums.DraftType.Strikeout:
                     IsStrikingOut.Value = true;
                     IsEnabled.Value = false;
                     break;

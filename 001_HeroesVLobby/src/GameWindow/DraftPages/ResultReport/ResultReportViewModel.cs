@@ -5,6 +5,7 @@ using HeroesVLobby.CustomWidgets.ImageSelector;
 using HeroesVLobby.Dialog;
 using HeroesVLobby.Dialog.Enums;
 using HeroesVLobby.Extensions;
+using HeroesVLobby.Enums;
 using HeroesVLobby.IoC;
 using HeroesVLobby.Managers;
 using HeroesVLobby.Wrappers;
@@ -72,11 +73,11 @@ public class ResultReportViewModel : IGameWindowUpdater
         Castles = new ObservableCollection<ImageSelectorModel>(CastleTypeExtensions.AllCastleTypes.Select(e => e.ToImageSelectorModel()));
         FirstUserSelectedCastle = new Prop<ImageSelectorModel>
         {
-            Value = CastleType.Unknown.ToImageSelectorModel()
+            Value = CastleType.Undefined.ToImageSelectorModel()
         };
         SecondUserSelectedCastle = new Prop<ImageSelectorModel>
         {
-            Value = CastleType.Unknown.ToImageSelectorModel()
+            Value = CastleType.Undefined.ToImageSelectorModel()
         };
 
         FirstUserHeroes = new ObservableCollection<ImageSelectorModel>();
@@ -230,8 +231,8 @@ public class ResultReportViewModel : IGameWindowUpdater
         FirstUserHeroes.Clear();
         SecondUserHeroes.Clear();
 
-        FirstUserSelectedCastle.Value = CastleType.Unknown.ToImageSelectorModel();
-        SecondUserSelectedCastle.Value = CastleType.Unknown.ToImageSelectorModel();
+        FirstUserSelectedCastle.Value = CastleType.Undefined.ToImageSelectorModel();
+        SecondUserSelectedCastle.Value = CastleType.Undefined.ToImageSelectorModel();
         FirstUserSelectedHero.Value = HeroTypeEnum.HeroType.Unknown.ToImageSelectorModel();
         SecondUserSelectedHero.Value = HeroTypeEnum.HeroType.Unknown.ToImageSelectorModel();
     }
@@ -249,7 +250,7 @@ public class ResultReportViewModel : IGameWindowUpdater
         // Unknown, otherwise the castle is taken from the reported hero.
         if (FirstUserSelectedCastle.Value.Id.GetValueOrDefault() == 0)
         {
-            if (firstUser.CastleType != CastleType.Neutral && firstUser.CastleType != CastleType.Unknown)
+            if (firstUser.CastleType != CastleType.Neutral && firstUser.CastleType != CastleType.Undefined)
             {
                 FirstUserSelectedCastle.Value = firstUser.CastleType.ToImageSelectorModel();
             } 
@@ -261,7 +262,7 @@ public class ResultReportViewModel : IGameWindowUpdater
 
         if (SecondUserSelectedCastle.Value.Id.GetValueOrDefault() == 0)
         {
-            if (secondUser.CastleType != CastleType.Neutral && secondUser.CastleType != CastleType.Unknown)
+            if (secondUser.CastleType != CastleType.Neutral && secondUser.CastleType != CastleType.Undefined)
             {
                 SecondUserSelectedCastle.Value = secondUser.CastleType.ToImageSelectorModel();
             }
