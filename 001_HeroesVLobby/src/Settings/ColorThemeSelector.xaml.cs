@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Windows;
 using System.Windows.Controls;
 using HeroesVLobby.Enums;
 using HeroesVLobby.IoC;
@@ -24,6 +25,18 @@ public partial class ColorThemeSelector : UserControl
     {
         Value = KernelHelper.UserSettings.ColorTheme
     };
+
+    public static readonly DependencyProperty ToggleButtonWidthProperty =
+        DependencyProperty.Register(nameof(ToggleButtonWidth), typeof(double), typeof(ColorThemeSelector), new PropertyMetadata(double.NaN));
+
+    /// <summary>
+    /// Width of the combo box; unset, it sizes to its content.
+    /// </summary>
+    public double ToggleButtonWidth
+    {
+        get => (double)GetValue(ToggleButtonWidthProperty);
+        set => SetValue(ToggleButtonWidthProperty, value);
+    }
 
     public ColorThemeSelector()
     {
