@@ -328,7 +328,7 @@ namespace HeroesVLobby.Helpers
             {
                 if (!Directory.Exists(PathHelper.GameDataDirectory))
                 {
-                    DialogManager.Error(AppLocalization.ClientQueryString("CLIENT/ERRORS/BIN_DIRECTORY_NOT_FOUND", PathHelper.GameBinDirectory), NativeDialogButtons.Accept);
+                    DialogManager.Error(AppLocalization.ClientQueryString("CLIENT/ERRORS/BIN_DIRECTORY_NOT_FOUND", PathHelper.GameDataDirectory), NativeDialogButtons.Accept);
                     return false;
                 }
                 if (!SoftClearGameDirectories(clearMaps))
@@ -401,7 +401,7 @@ namespace HeroesVLobby.Helpers
             {
                 if (!Directory.Exists(PathHelper.GameDataDirectory))
                 {
-                    DialogManager.Error(AppLocalization.ClientQueryString("CLIENT/ERRORS/BIN_DIRECTORY_NOT_FOUND", PathHelper.GameBinDirectory), NativeDialogButtons.Accept);
+                    DialogManager.Error(AppLocalization.ClientQueryString("CLIENT/ERRORS/BIN_DIRECTORY_NOT_FOUND", PathHelper.GameDataDirectory), NativeDialogButtons.Accept);
                     return false;
                 }
 
@@ -488,7 +488,7 @@ namespace HeroesVLobby.Helpers
         {
             if (!Directory.Exists(PathHelper.GameDataDirectory))
             {
-                DialogManager.Error(AppLocalization.ClientQueryString("CLIENT/ERRORS/BIN_DIRECTORY_NOT_FOUND", PathHelper.GameBinDirectory), NativeDialogButtons.Accept);
+                DialogManager.Error(AppLocalization.ClientQueryString("CLIENT/ERRORS/BIN_DIRECTORY_NOT_FOUND", PathHelper.GameDataDirectory), NativeDialogButtons.Accept);
                 return false;
             }
 

@@ -23,7 +23,7 @@ namespace HeroesVLobby.Managers
         public void RunBackUpTasks()
         {
             // The task instance is not kept, so any work must start from its constructor.
-            new SavesBackUpTask(defaultPath, defaultPath, 10, null);
+            new SavesBackUpTask(defaultPath, universePath, 10, null);
         }
     }
 }

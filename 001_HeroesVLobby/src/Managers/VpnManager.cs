@@ -166,7 +166,7 @@ public class VpnManager : IVpnManager, IDisposable
 
         var authSettings = KernelHelper.AuthSettings;
 
-        var config = VpnConfigTemplate.CreateVpnConfig();
+        var config = VpnConfigTemplate.CreateVpnConfig().FillVpnCredentials(authSettings.VpnCredentials);
 
         // The stopped service gets 5 seconds before the config file is rewritten.
         vpnConnector.StopWindowsService();

@@ -15,6 +15,7 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows;
+using Switch = HeroesVLobby.CustomWidgets.Switch;
 
 namespace HeroesVLobby.Settings;
 
