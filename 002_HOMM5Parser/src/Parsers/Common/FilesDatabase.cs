@@ -61,8 +61,8 @@ namespace HOMM5.Parser.Parsers.Common
 
         /// <summary>
         /// Resolves a link found in the file containerKey: an absolute link ("/...") stands as it
-        /// is, a relative one is taken from the container's folder. Returns the lowercased key
-        /// when the store holds that file, otherwise null.
+        /// is, a relative one is taken from the container's folder ("." and ".." as usual).
+        /// Returns the lowercased key when the store holds that file, otherwise null.
         /// </summary>
         public string? GetActualKey(string key, string containerKey)
         {
@@ -72,7 +72,24 @@ namespace HOMM5.Parser.Parsers.Common
                 path = containerKey[..(containerKey.LastIndexOf('/') + 1)] + path;
             }
 
-            path = path.ToLower();
+            var parts = new List<string>();
+            foreach (var part in path.ToLower().Split('/', StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (part == "..")
+                {
+                    // As in a file system, the parent of the root is the root.
+                    if (parts.Count > 0)
+                    {
+                        parts.RemoveAt(parts.Count - 1);
+                    }
+                }
+                else if (part != ".")
+                {
+                    parts.Add(part);
+                }
+            }
+
+            path = "/" + string.Join('/', parts);
             return files.ContainsKey(path) ? path : null;
         }
     }
