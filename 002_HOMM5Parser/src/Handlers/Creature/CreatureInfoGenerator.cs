@@ -77,7 +77,7 @@ public class CreatureInfoGenerator
             Directory.CreateDirectory(path);
         }
 
-        using var file = new FileStream(path + "\\CRINFO_NEW.pak", FileMode.Create);
+        using var file = new FileStream(Path.Combine(path, "CRINFO_NEW.pak"), FileMode.Create);
         using var archive = new ZipArchive(file, ZipArchiveMode.Create);
         foreach (var creature in creatures)
         {

@@ -15,9 +15,12 @@ public class BasicSpellsGetter
 
     private readonly List<SpellDataModel> spellsModels;
 
+    private readonly string resultPath;
+
     public BasicSpellsGetter(string path)
     {
-        var pathInfo = path + "\\data\\generated\\";
+        var pathInfo = Path.Combine(path, "data", "generated") + Path.DirectorySeparatorChar;
+        this.resultPath = Path.Combine(path, "output", "basic_spells.json");
         this.heroesModels = JsonConvert.DeserializeObject<List<HeroDataModel>>(File.ReadAllText(pathInfo + "heroes.json"));
         this.spellsModels = JsonConvert.DeserializeObject<List<SpellDataModel>>(File.ReadAllText(pathInfo + "spells.json"));
     }
@@ -58,6 +61,8 @@ public class BasicSpellsGetter
                 curr++;
             }
         }
+
+        File.WriteAllText(this.resultPath, JsonConvert.SerializeObject(result, Formatting.Indented));
     }
 
     private SpellDataModel FindSpellByString(string baseSpell)

@@ -45,7 +45,7 @@ public class WheelInfoGenerator
     public void Process(string path, GameMode gameMode, List<HeroDataModel> heroes, List<HeroClassDataModel> heroClassDataModels)
     {
         _infoPath = path;
-        _iconsPath = path + "heroes_icons\\";
+        _iconsPath = Path.Combine(path, "heroes_icons") + Path.DirectorySeparatorChar;
 
         if (!Directory.Exists(this._infoPath))
         {

@@ -35,6 +35,6 @@ public class ArmyTemplatesSerializer
 
 
         var dir = Directory.GetCurrentDirectory().Replace("bin\\Debug\\net6.0", string.Empty);
-        document.Save($"{dir}TestTemplateGroup.(RMGSimpleCustomArmyTemplateGroup).xdb");
+        document.Save(Path.Combine(dir, "TestTemplateGroup.(RMGSimpleCustomArmyTemplateGroup).xdb"));
     }
 }

@@ -26,7 +26,7 @@ public class WheelTemplateCreator
     public void Process(string path, GameMode gameMode, List<SkillDataModel> skills, List<HeroClassDataModel> heroes)
     {
         this.infoPath = path;
-        this.iconsPath = path + "skills_icons\\";
+        this.iconsPath = Path.Combine(path, "skills_icons") + Path.DirectorySeparatorChar;
 
         if (!Directory.Exists(this.infoPath))
         {

@@ -24,7 +24,7 @@ namespace HOMM5.Parser.Handlers.TownBuilding
 
             // Reading data of serialized town buildings
             var serializedBuildingModels =
-                File.ReadAllText(_appPath + "\\data\\generated\\" + "town_buildings.json");
+                File.ReadAllText(Path.Combine(_appPath, "data", "generated", "town_buildings.json"));
             // Expects town_buildings.json to hold a JSON array. Every town is filtered from this
             // one list.
             var buildingModels = JsonConvert.DeserializeObject<List<TownBuildingDataModel>>(serializedBuildingModels);
@@ -50,7 +50,7 @@ namespace HOMM5.Parser.Handlers.TownBuilding
                     outputResources.Wood += b.Cost.Wood;
                     outputResources.Ore += b.Cost.Ore;
                     outputResources.Crystal += b.Cost.Crystal;
-                    outputResources.Gem += b.Cost.Crystal;
+                    outputResources.Gem += b.Cost.Gem;
                     outputResources.Sulfur += b.Cost.Sulfur;
                     outputResources.Mercury += b.Cost.Mercury;
                     // A town with no matching buildings still gets an entry, with all totals at
@@ -66,7 +66,7 @@ namespace HOMM5.Parser.Handlers.TownBuilding
             var out2 = JsonConvert.SerializeObject(townToCostInfo, Formatting.Indented);
             // Overwrites any earlier report. The output folder must already exist, or WriteAllText
             // throws.
-            File.WriteAllText(_appPath + "\\output\\towns_costs.json", out2);
+            File.WriteAllText(Path.Combine(_appPath, "output", "towns_costs.json"), out2);
         }
     }
 }
