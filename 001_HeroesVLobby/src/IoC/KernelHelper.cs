@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using AuthContracts;
+using FileServiceContracts;
+using Grpc.Net.Client;
 using HeroesVLobby.Configs;
 using HeroesVLobby.Helpers;
 using HeroesVLobby.Managers;
@@ -10,6 +13,7 @@ using HeroesVLobby.SelfUpdate.Download;
 using HeroesVLobby.Sidebar;
 using HeroesVLobby.Sidebar.SideBarElements;
 using HeroesVLobby.Сmd;
+using LobbyServiceContracts;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;
 
@@ -68,6 +72,13 @@ public static class KernelHelper
         services.AddSingleton<IDownloadFactory, DownloadFactory>();
         services.AddSingleton<IUpdateHelper, UpdateHelper>();
         services.AddSingleton<IRegisterManager, RegisterManager>();
+
+        // One channel to the server for every service client.
+        services.AddSingleton(_ => GrpcChannel.ForAddress(AppConfig.ServerUrl));
+        services.AddSingleton(e => new LobbyService.LobbyServiceClient(e.GetRequiredService<GrpcChannel>()));
+        services.AddSingleton(e => new AuthService.AuthServiceClient(e.GetRequiredService<GrpcChannel>()));
+        services.AddSingleton(e => new FileService.FileServiceClient(e.GetRequiredService<GrpcChannel>()));
+        services.AddSingleton<GrpcConnectionManager>();
 
         provider = services.BuildServiceProvider();
     }

@@ -91,7 +91,8 @@ public partial class MatchFoundWindow : Window
     }
 
     /// <summary>
-    /// Always sends a decline for the current match id, including when called from HideWindow.
+    /// Sends a decline for the pending match id, including when called from HideWindow; with no
+    /// pending match (already declined) it sends nothing, as a null id cannot be sent.
     /// </summary>
     private void StopAnimation()
     {
@@ -101,6 +102,8 @@ public partial class MatchFoundWindow : Window
         // Reuses the Closing handler only to stop the sound and the timer.
         CloseEvent(null, null);
         
+        if (matchId == null) return;
+
         KernelHelper.Get<GrpcConnectionManager>().WriteMessage(new RequestMessage()
         {
             MatchFoundResponse = new MatchFoundResponse()
