@@ -1,0 +1,18 @@
+using HeroesVLobby.Models;
+using LobbyServiceContracts;
+
+namespace HeroesVLobby.Extensions;
+
+public static class ChatItemExtensions
+{
+    public static ChatItemModel ToChatItemModel(this LobbyChatItem lobbyChatItem)
+    {
+        return new ChatItemModel
+        {
+            UserId = lobbyChatItem.UserId,
+            UserName = lobbyChatItem.Name,
+            Text = lobbyChatItem.Text,
+            Time = lobbyChatItem.DateTime?.ToDateTime().ToLocalTime()
+        };
+    }
+}
