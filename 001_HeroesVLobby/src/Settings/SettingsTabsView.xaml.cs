@@ -1,0 +1,13 @@
+namespace HeroesVLobby.Settings
+{
+    /// <summary>
+    /// Interaction logic for SettingsTabsView.xaml
+    /// </summary>
+    public partial class SettingsTabsView
+    {
+        public SettingsTabsView()
+        {
+            InitializeComponent();
+        }
+    }
+}
