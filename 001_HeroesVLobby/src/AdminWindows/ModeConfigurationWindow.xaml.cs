@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace HeroesVLobby.AdminWindows
+{
+    public partial class ModeConfigurationWindow : UserControl
+    {
+        /// <summary>
+        /// The XAML declares no content, so this control renders empty.
+        /// </summary>
+        public ModeConfigurationWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}
