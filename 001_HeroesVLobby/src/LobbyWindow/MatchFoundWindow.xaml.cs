@@ -132,6 +132,12 @@ public partial class MatchFoundWindow : Window
     {
         player.Stop();
         timer.Stop();
+        // A closed window cannot show again: closing (Alt+F4) only hides it.
+        if (e is System.ComponentModel.CancelEventArgs closing)
+        {
+            closing.Cancel = true;
+            Hide();
+        }
     }
 
     private void OnMouseDown(object sender, MouseButtonEventArgs e)
