@@ -15,5 +15,10 @@ namespace HeroesVLobby.GameWindow.DraftPages.Bargaining
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// XAML wires its handlers to this class only: the name box's changes go to the view model.
+        /// </summary>
+        private void OnNameFilterChanged(object sender, TextChangedEventArgs e) => ((BargainingViewModel)DataContext).OnNameFilterChanged(sender, e);
     }
 }

@@ -157,6 +157,11 @@ namespace HeroesVLobby.GameWindow.DraftPages.Bargaining
 
         public void OnNameFilterChanged(object sender, TextChangedEventArgs e)
         {
+            var text = ((TextBox)sender).Text;
+            foreach (CreatureUiModel creature in FirstUserAllowedCreatures.Concat(SecondUserAllowedCreatures))
+            {
+                creature.IsFilteredByName.Value = !creature.CreatureName.Contains(text, StringComparison.OrdinalIgnoreCase);
+            }
 
         }
 
