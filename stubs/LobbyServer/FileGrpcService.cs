@@ -1,0 +1,69 @@
+// Stand-in for the game's server: the files and game version configurations listed in files.json,
+// and the cloud storage credentials of appsettings.json. Each listed file lies in files/ and is
+// downloaded over HTTP from FilesUrl (DownloadType.Web).
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using Common;
+using Enums;
+using FileServiceContracts;
+using Grpc.Core;
+
+namespace LobbyServer;
+
+/// <summary>
+/// A file of files.json. A game version, directory or language left out does not apply to the
+/// file; Path is the file's place under files/.
+/// </summary>
+public record FileEntry(long Id, string FileName, long Version, GameVersion? GameVersion,
+    GameVersionDirectory? GameVersionDirectory, LanguageType? LanguageType, FolderType FolderType, string Path);
+
+public record FilesData(List<FileEntry> Files, List<GameVersionConfigurationModel> GameVersionConfigurations);
+
+public class FileGrpcService(IConfiguration configuration) : FileService.FileServiceBase
+{
+    public static readonly FilesData Data = JsonSerializer.Deserialize<FilesData>(
+        File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "files.json")),
+        new JsonSerializerOptions { Converters = { new JsonStringEnumConverter() } });
+
+    /// <summary>
+    /// An empty request lists every file. Otherwise a file of a game version is listed when its
+    /// version is asked for, and a file of a directory alone when its directory is.
+    /// </summary>
+    public override Task<GetFileVersionsResponse> GetFileVersions(GetFileVersionsRequest request, ServerCallContext context)
+    {
+        var isAll = request.GameVersions.Count == 0 && request.GameVersionDirectories.Count == 0;
+        var files = Data.Files.Where(e => isAll || (e.GameVersion is { } gameVersion
+            ? request.GameVersions.Contains(gameVersion)
+            : e.GameVersionDirectory is { } directory && request.GameVersionDirectories.Contains(directory)));
+
+        var response = new GetFileVersionsResponse();
+        response.Models.AddRange(files.Select(e => new FileVersionModel
+        {
+            Id = e.Id,
+            FileName = e.FileName,
+            Version = e.Version,
+            GameVersion = e.GameVersion.GetValueOrDefault(),
+            GameVersionHasValue = e.GameVersion.HasValue,
+            GameVersionDirectory = e.GameVersionDirectory.GetValueOrDefault(),
+            GameVersionDirectoryHasValue = e.GameVersionDirectory.HasValue,
+            LanguageType = e.LanguageType.GetValueOrDefault(),
+            LanguageTypeHasValue = e.LanguageType.HasValue,
+            DownloadType = DownloadType.Web,
+            DownloadInfo = configuration["FilesUrl"] + e.Path,
+            FolderType = e.FolderType
+        }));
+        return Task.FromResult(response);
+    }
+
+    public override Task<GameVersionConfigurationsResponse> GetGameVersionConfigurations(Empty request, ServerCallContext context)
+    {
+        var response = new GameVersionConfigurationsResponse();
+        response.Models.AddRange(Data.GameVersionConfigurations);
+        return Task.FromResult(response);
+    }
+
+    public override Task<GoogleCloudCredentials> GetGoogleCloudCredentials(Empty request, ServerCallContext context)
+    {
+        return Task.FromResult(configuration.GetSection("GoogleCloudCredentials").Get<GoogleCloudCredentials>() ?? new GoogleCloudCredentials());
+    }
+}
