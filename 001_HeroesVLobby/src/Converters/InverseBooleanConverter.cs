@@ -1,0 +1,21 @@
+using System;
+using System.Globalization;
+using System.Windows.Data;
+
+namespace HeroesVLobby.Converters;
+
+/// <summary>
+/// True for false and false for true, both ways.
+/// </summary>
+public class InverseBooleanConverter : IValueConverter
+{
+    public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+    {
+        return value is false;
+    }
+
+    public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+    {
+        return value is false;
+    }
+}
