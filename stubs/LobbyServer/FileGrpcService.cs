@@ -62,6 +62,20 @@ public class FileGrpcService(IConfiguration configuration) : FileService.FileSer
         return Task.FromResult(response);
     }
 
+    /// <summary>
+    /// The stand-in's only kind of text, Download: the files the version downloads, its own and
+    /// those of its directory, with their versions.
+    /// </summary>
+    public override Task<GameVersionInfoResponse> GetGameVersionInfo(GameVersionInfoRequest request, ServerCallContext context)
+    {
+        var directory = Data.GameVersionConfigurations.FirstOrDefault(e => e.GameVersion == request.GameVersion)?.GameVersionDirectory;
+        var files = Data.Files.Where(e => e.GameVersion == request.GameVersion || (e.GameVersion == null && e.GameVersionDirectory != null && e.GameVersionDirectory == directory));
+        return Task.FromResult(new GameVersionInfoResponse
+        {
+            Text = string.Join(Environment.NewLine, files.Select(e => $"{e.FileName} ({e.Version})"))
+        });
+    }
+
     public override Task<GoogleCloudCredentials> GetGoogleCloudCredentials(Empty request, ServerCallContext context)
     {
         return Task.FromResult(configuration.GetSection("GoogleCloudCredentials").Get<GoogleCloudCredentials>() ?? new GoogleCloudCredentials());

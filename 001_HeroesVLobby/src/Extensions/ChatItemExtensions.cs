@@ -1,3 +1,4 @@
+using DraftModels;
 using HeroesVLobby.Models;
 using LobbyServiceContracts;
 
@@ -13,6 +14,17 @@ public static class ChatItemExtensions
             UserName = lobbyChatItem.Name,
             Text = lobbyChatItem.Text,
             Time = lobbyChatItem.DateTime?.ToDateTime().ToLocalTime()
+        };
+    }
+
+    public static ChatItemModel ToChatItemModel(this GameChatItem gameChatItem)
+    {
+        return new ChatItemModel
+        {
+            UserId = gameChatItem.UserId,
+            UserName = gameChatItem.Name,
+            Text = gameChatItem.Text,
+            Time = gameChatItem.DateTime?.ToDateTime().ToLocalTime()
         };
     }
 }

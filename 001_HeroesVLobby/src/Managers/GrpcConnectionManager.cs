@@ -119,13 +119,11 @@ public class GrpcConnectionManager
     }
 
     /// <summary>
-    /// Shows what the server offers to download for a game version (GameInfoType.Download, the
-    /// only kind there is): its files, each in the user's language where it has several, with the
-    /// file's version.
+    /// Shows the server's text of the given kind for a game version in a dialog.
     /// </summary>
     public void ShowGameVersionDescription(GameVersion gameVersion, GameInfoType gameInfoType)
     {
-        _ = ShowDownloadInfo(gameVersion);
+        _ = ShowGameVersionInfo(gameVersion, gameInfoType);
     }
 
     /// <summary>
@@ -214,13 +212,14 @@ public class GrpcConnectionManager
                 break;
             case ResponseMessage.MessageOneofCase.GameState:
                 // The game has started: the accepted match offer closes and the main window returns.
-                var matchFoundWindow = KernelHelper.Get<MatchFoundWindow>();
-                if (matchFoundWindow.IsVisible)
-                {
-                    matchFoundWindow.HideWindow();
-                }
-
+                KernelHelper.Get<MatchFoundWindow>().HideWindow();
                 KernelHelper.Get<GameWindowStore>().Update(message.GameState);
+                break;
+            case ResponseMessage.MessageOneofCase.NewGameChatItem:
+                KernelHelper.Get<GameWindowStore>().ChatItems.Add(message.NewGameChatItem.ToChatItemModel());
+                break;
+            case ResponseMessage.MessageOneofCase.RankedRestrictionExpirationDate:
+                ConnectionInformation.RankedRestrictionExpirationDate = message.RankedRestrictionExpirationDate.ToDateTime();
                 break;
         }
     }
@@ -248,26 +247,13 @@ public class GrpcConnectionManager
         }
     }
 
-    private async Task ShowDownloadInfo(GameVersion gameVersion)
+    private async Task ShowGameVersionInfo(GameVersion gameVersion, GameInfoType gameInfoType)
     {
         try
         {
-            var directory = ConnectionInformation.GameVersionConfigurations.GetValueOrDefault(gameVersion)?.GameVersionDirectory;
-            var request = new GetFileVersionsRequest { GameVersions = { gameVersion } };
-            if (directory.HasValue)
-            {
-                request.GameVersionDirectories.Add(directory.Value);
-            }
-
-            var response = await fileClient.GetFileVersionsAsync(request, ConnectionInformation.AuthHeader).ConfigureAwait(false);
-            var files = response.Models
-                .Where(e => e.GameVersionHasValue ? e.GameVersion == gameVersion : e.GameVersionDirectoryHasValue && e.GameVersionDirectory == directory)
-                .GroupBy(e => e.FileName)
-                .Select(e => e.ToList().SelectByLanguage())
-                .Where(e => e != null)
-                .Select(e => $"{e.FileName} ({e.Version})");
-
-            DialogManager.Info(gameVersion.GetFullName(), string.Join(Environment.NewLine, files), NativeDialogButtons.Accept);
+            var request = new GameVersionInfoRequest { GameVersion = gameVersion, GameInfoType = gameInfoType };
+            var response = await fileClient.GetGameVersionInfoAsync(request, ConnectionInformation.AuthHeader).ConfigureAwait(false);
+            DialogManager.Info(gameVersion.GetFullName(), response.Text, NativeDialogButtons.Accept);
         }
         catch (RpcException ex)
         {
