@@ -16,6 +16,7 @@ using HeroesVLobby.Sidebar;
 using HeroesVLobby.Sidebar.SideBarElements;
 using HeroesVLobby.Сmd;
 using HOMM5.Localization;
+using Serilog;
 
 namespace HeroesVLobby;
 
@@ -98,6 +99,9 @@ public partial class App : Application
     protected override async void OnStartup(StartupEventArgs e)
     {
         base.OnStartup(e);
+        Log.Logger = new LoggerConfiguration()
+            .WriteTo.File(PathHelper.GetClientPathFor(Path.Combine("Logs", "client.log")), rollingInterval: RollingInterval.Day)
+            .CreateLogger();
 
         // The first use of KernelHelper loads the settings and builds the container.
         if (!KernelHelper.AppConfig.IsMultiInstancesEnabled)
@@ -146,6 +150,7 @@ public partial class App : Application
             KernelHelper.Get<VpnManager>().Dispose();
         }
 
+        Log.CloseAndFlush();
         base.OnExit(e);
     }
 }
