@@ -26,15 +26,16 @@ public class FileGrpcService(IConfiguration configuration) : FileService.FileSer
         new JsonSerializerOptions { Converters = { new JsonStringEnumConverter() } });
 
     /// <summary>
-    /// An empty request lists every file. Otherwise a file of a game version is listed when its
-    /// version is asked for, and a file of a directory alone when its directory is.
+    /// An empty request (the client's self-update) lists the client's own files, those of no game
+    /// version or directory. Otherwise a file of a game version is listed when its version is asked
+    /// for, and a file of a directory alone when its directory is.
     /// </summary>
     public override Task<GetFileVersionsResponse> GetFileVersions(GetFileVersionsRequest request, ServerCallContext context)
     {
-        var isAll = request.GameVersions.Count == 0 && request.GameVersionDirectories.Count == 0;
-        var files = Data.Files.Where(e => isAll || (e.GameVersion is { } gameVersion
+        var isClient = request.GameVersions.Count == 0 && request.GameVersionDirectories.Count == 0;
+        var files = Data.Files.Where(e => isClient ? e.GameVersion == null && e.GameVersionDirectory == null : e.GameVersion is { } gameVersion
             ? request.GameVersions.Contains(gameVersion)
-            : e.GameVersionDirectory is { } directory && request.GameVersionDirectories.Contains(directory)));
+            : e.GameVersionDirectory is { } directory && request.GameVersionDirectories.Contains(directory));
 
         var response = new GetFileVersionsResponse();
         response.Models.AddRange(files.Select(e => new FileVersionModel
