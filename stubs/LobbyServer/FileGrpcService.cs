@@ -33,9 +33,9 @@ public class FileGrpcService(IConfiguration configuration) : FileService.FileSer
     public override Task<GetFileVersionsResponse> GetFileVersions(GetFileVersionsRequest request, ServerCallContext context)
     {
         var isClient = request.GameVersions.Count == 0 && request.GameVersionDirectories.Count == 0;
-        var files = Data.Files.Where(e => isClient ? e.GameVersion == null && e.GameVersionDirectory == null : e.GameVersion is { } gameVersion
-            ? request.GameVersions.Contains(gameVersion)
-            : e.GameVersionDirectory is { } directory && request.GameVersionDirectories.Contains(directory));
+        var files = isClient
+            ? Data.Files.Where(e => e.GameVersion == null && e.GameVersionDirectory == null)
+            : FilesOf(request.GameVersions, request.GameVersionDirectories);
 
         var response = new GetFileVersionsResponse();
         response.Models.AddRange(files.Select(e => new FileVersionModel
@@ -70,12 +70,21 @@ public class FileGrpcService(IConfiguration configuration) : FileService.FileSer
     public override Task<GameVersionInfoResponse> GetGameVersionInfo(GameVersionInfoRequest request, ServerCallContext context)
     {
         var directory = Data.GameVersionConfigurations.FirstOrDefault(e => e.GameVersion == request.GameVersion)?.GameVersionDirectory;
-        var files = Data.Files.Where(e => e.GameVersion == request.GameVersion || (e.GameVersion == null && e.GameVersionDirectory != null && e.GameVersionDirectory == directory));
+        var files = FilesOf([request.GameVersion], directory is { } gameVersionDirectory ? [gameVersionDirectory] : []);
         return Task.FromResult(new GameVersionInfoResponse
         {
             Text = string.Join(Environment.NewLine, files.Select(e => $"{e.FileName} ({e.Version})"))
         });
     }
+
+    /// <summary>
+    /// A file of a game version when its version is given, a file of a directory alone when its
+    /// directory is.
+    /// </summary>
+    private static IEnumerable<FileEntry> FilesOf(ICollection<GameVersion> gameVersions, ICollection<GameVersionDirectory> directories) =>
+        Data.Files.Where(e => e.GameVersion is { } gameVersion
+            ? gameVersions.Contains(gameVersion)
+            : e.GameVersionDirectory is { } directory && directories.Contains(directory));
 
     public override Task<GoogleCloudCredentials> GetGoogleCloudCredentials(Empty request, ServerCallContext context)
     {

@@ -6,6 +6,7 @@ using DraftModels;
 using Enums;
 using HeroesVLobby.Enums;
 using HeroTypeEnum;
+using HOMM5Service.Contracts.Extensions;
 using LobbyServiceContracts;
 using Case = DraftModels.UserSelection.MessageOneofCase;
 
@@ -40,8 +41,7 @@ public class Lobby(Users users, ILogger<Lobby> logger)
     private static readonly TimeSpan matchTimeout = TimeSpan.FromSeconds(30);
     private const long ratingStep = 25;
 
-    private static readonly CastleType[] castles = Enum.GetValues<CastleType>()
-        .Where(e => e is not (CastleType.Undefined or CastleType.Neutral or CastleType.Random)).ToArray();
+    private static readonly IReadOnlyList<CastleType> castles = CastleTypeExtensions.AllCastleTypes;
 
     private readonly object gate = new();
     private readonly Dictionary<long, Session> sessions = new();
@@ -203,19 +203,18 @@ public class Lobby(Users users, ILogger<Lobby> logger)
         matches.Remove(match.Id);
         foreach (var player in match.Players)
         {
-            if (player != decliner)
-            {
-                player.Send(new ResponseMessage { MatchCanceled = new Common.Empty() });
-            }
-
-            if (player == decliner || (decliner == null && !match.Accepted.Contains(player)))
+            if (player == decliner)
             {
                 player.Queued = null;
-                if (player != decliner)
-                {
-                    player.Send(new ResponseMessage { SearchState = false });
-                }
+                SetStatus(player, UserStatus.Online, player.GameVersion);
+                continue;
+            }
 
+            player.Send(new ResponseMessage { MatchCanceled = new Common.Empty() });
+            if (decliner == null && !match.Accepted.Contains(player))
+            {
+                player.Queued = null;
+                player.Send(new ResponseMessage { SearchState = false });
                 SetStatus(player, UserStatus.Online, player.GameVersion);
             }
             else if (player.Queued != null)
@@ -367,8 +366,7 @@ public class Lobby(Users users, ILogger<Lobby> logger)
             case DraftType.HeroesDraft:
                 state.Status = GameStatus.PickBanVote;
                 state.HeroesDraftModel = new HeroesDraftModel { ActiveUserId = activeUserId };
-                state.HeroesDraftModel.HeroesPool.AddRange(Enum.GetValues<HeroType>()
-                    .Where(e => castles.Contains((CastleType)((int)e / 100)) && (int)e % 100 < 50)
+                state.HeroesDraftModel.HeroesPool.AddRange(castles.SelectMany(e => e.GetHeroTypes())
                     .Select(e => new HeroModel { HeroType = e, IsEnabled = true }));
                 break;
             default:
