@@ -77,10 +77,11 @@ public class GeneratorTests : IClassFixture<StartRun>
     [Fact]
     public void TownCostsLeaveOutTheTavernAndCountGems()
     {
-        var heaven = run.Json("output", "towns_costs.json")["TOWN_HEAVEN"]!;
+        var costs = run.Json("output", "towns_costs.json");
+        var heaven = costs["TOWN_HEAVEN"]!;
 
         Assert.Equal((1000, 5, 3), ((int)heaven["Золото"]!, (int)heaven["Кристаллы"]!, (int)heaven["Самоцветы"]!));
-        Assert.Equal(0, (int)run.Json("output", "towns_costs.json")["TOWN_ACADEMY"]!["Золото"]!);
+        Assert.Equal(0, (int)costs["TOWN_ACADEMY"]!["Золото"]!);
     }
 
     [Fact]

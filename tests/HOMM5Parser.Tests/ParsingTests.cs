@@ -9,7 +9,9 @@ public class ParsingTests
 {
     private static readonly ParsingManager Manager = new(new ParsersFactory());
 
-    private static ParsingResultModel Parse(ParsingTarget target) => Manager.Parse(new FilesDatabase(FakeGame.GameFolder), target);
+    private static readonly FilesDatabase Game = new(FakeGame.GameFolder);
+
+    private static ParsingResultModel Parse(ParsingTarget target) => Manager.Parse(Game, target);
 
     [Fact]
     public void AbilitiesReadTheirNames()
