@@ -224,26 +224,33 @@ public class GrpcConnectionManager
         }
     }
 
+    /// <summary>
+    /// A failure is reported after the lock is released: the dialog waits for the UI thread, which
+    /// may itself be waiting for the lock (Connect, or a logout blocking on Disconnect).
+    /// </summary>
     private async Task Write(RequestMessage message)
     {
-        await streamLock.WaitAsync().ConfigureAwait(false);
         try
         {
-            if (call == null)
+            await streamLock.WaitAsync().ConfigureAwait(false);
+            try
             {
-                throw new InvalidOperationException("Not connected to the lobby");
-            }
+                if (call == null)
+                {
+                    throw new InvalidOperationException("Not connected to the lobby");
+                }
 
-            await call.RequestStream.WriteAsync(message).ConfigureAwait(false);
+                await call.RequestStream.WriteAsync(message).ConfigureAwait(false);
+            }
+            finally
+            {
+                streamLock.Release();
+            }
         }
         catch (Exception ex)
         {
             Log.Error(ex, "Sending {MessageCase} failed", message.MessageCase);
             DialogManager.Error("Error", ex.Message, NativeDialogButtons.Accept);
-        }
-        finally
-        {
-            streamLock.Release();
         }
     }
 

@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using System.Windows;
 using System.Windows.Controls;
 using HeroesVLobby.Enums;
 using HeroesVLobby.IoC;
@@ -25,18 +24,6 @@ public partial class ColorThemeSelector : UserControl
     {
         Value = KernelHelper.UserSettings.ColorTheme
     };
-
-    public static readonly DependencyProperty ToggleButtonWidthProperty =
-        DependencyProperty.Register(nameof(ToggleButtonWidth), typeof(double), typeof(ColorThemeSelector), new PropertyMetadata(double.NaN));
-
-    /// <summary>
-    /// Width of the combo box; unset, it sizes to its content.
-    /// </summary>
-    public double ToggleButtonWidth
-    {
-        get => (double)GetValue(ToggleButtonWidthProperty);
-        set => SetValue(ToggleButtonWidthProperty, value);
-    }
 
     public ColorThemeSelector()
     {
