@@ -1,7 +1,7 @@
 using System;
-using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using HeroesVLobby.Helpers;
 
 namespace HeroesVLobby.Extensions;
 
@@ -13,7 +13,7 @@ public static class Resources
 {
     public static ImageSource Icon(string name)
     {
-        return Application.Current?.TryFindResource(name) as ImageSource;
+        return ResorcesHelper.GetResource<ImageSource>(name);
     }
 }
 
