@@ -30,7 +30,6 @@ public class LeaderboardWindowStore
         GameVersionDirectoryChangedCommand = new RelayCommand(_ => RefreshGameVersions());
         // A cleared list selects nothing, which asks for nothing.
         GameVersionChangedCommand = new RelayCommand(_ => Preload(), e => e != null);
-        Refresh();
     }
 
     public ObservableCollection<LeaderboardItem> Items { get; } = new();
