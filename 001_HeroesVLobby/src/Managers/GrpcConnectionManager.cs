@@ -65,11 +65,14 @@ public class GrpcConnectionManager
 
     /// <summary>
     /// Opens the lobby stream with the signed-in user's headers, after emptying the lobby's lists
-    /// that the server refills. Call it on the UI thread after a successful Login or Register.
+    /// that the server refills and ending the search and the game, which the server dropped with
+    /// the last stream. Call it on the UI thread after a successful Login or Register.
     /// </summary>
     public void Connect()
     {
         KernelHelper.Get<LobbyWindowStore>().ClearCollections();
+        ConnectionInformation.IsGameInitialized.Value = false;
+        KernelHelper.Get<LobbyWindowStore>().ChangeSearchState(false);
 
         streamLock.Wait();
         try
