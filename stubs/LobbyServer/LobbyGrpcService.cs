@@ -57,16 +57,12 @@ public class LobbyGrpcService(Lobby lobby, Users users) : LobbyService.LobbyServ
     }
 
     /// <summary>
-    /// The user's row in each game version played.
+    /// The user's name and row in each game version played.
     /// </summary>
     public override Task<ProfileResponse> GetProfile(ProfileRequest request, ServerCallContext context)
     {
-        if (users.ById(request.UserId) == null)
-        {
-            throw new RpcException(new Status(StatusCode.NotFound, "No such user"));
-        }
-
-        var response = new ProfileResponse();
+        var user = users.ById(request.UserId) ?? throw new RpcException(new Status(StatusCode.NotFound, "No such user"));
+        var response = new ProfileResponse { UserName = user.Name };
         response.Ratings.AddRange(users.PlayedVersions(request.UserId)
                                        .Select(e => users.Leaderboard(e).First(row => row.UserId == request.UserId)));
         return Task.FromResult(response);

@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using System.Linq;
 using System.Threading.Tasks;
 using Grpc.Core;
 using HeroesVLobby.Dialog;
@@ -67,7 +66,7 @@ public class ProfileWindowStore
                 Ratings.Add(rating.ToLeaderboardItem(isCurrentUser));
             }
 
-            UserName.Value = isCurrentUser ? ConnectionInformation.UserName.Value : Ratings.FirstOrDefault()?.UserName;
+            UserName.Value = response.UserName;
         }
         catch (RpcException ex)
         {
