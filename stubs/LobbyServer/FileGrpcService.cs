@@ -1,6 +1,6 @@
-// Stand-in for the game's server: the files and game version configurations listed in files.json,
-// and the cloud storage credentials of appsettings.json. Each listed file lies in files/ and is
-// downloaded over HTTP from FilesUrl (DownloadType.Web).
+// Stand-in for the game's server: the files, game version configurations and draft creatures listed
+// in files.json, and the cloud storage credentials of appsettings.json. Each listed file lies in
+// files/ and is downloaded over HTTP from FilesUrl (DownloadType.Web).
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Common;
@@ -17,7 +17,12 @@ namespace LobbyServer;
 public record FileEntry(long Id, string FileName, long Version, GameVersion? GameVersion,
     GameVersionDirectory? GameVersionDirectory, LanguageType? LanguageType, FolderType FolderType, string Path);
 
-public record FilesData(List<FileEntry> Files, List<GameVersionConfigurationModel> GameVersionConfigurations);
+/// <summary>
+/// files.json: the files, the game version configurations, and the creatures of the draft stages
+/// that offer creatures (the striking and the bargaining).
+/// </summary>
+public record FilesData(List<FileEntry> Files, List<GameVersionConfigurationModel> GameVersionConfigurations,
+    List<DraftModels.CreatureModel> Creatures);
 
 public class FileGrpcService(IConfiguration configuration) : FileService.FileServiceBase
 {

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the lobby kept in memory, its online list, chat, search queue,
-// match offers and games. It has none of the real server's draft rules: a game takes one plain step
-// per selection. One lock guards it all; each session's messages go out through its outbox.
+// match offers and games. It has none of the real server's draft rules: each draft stage takes the
+// smallest steps that reach both halves of the client's page, the turn passing between the players.
+// One lock guards it all; each session's messages go out through its outbox.
 using System.Threading.Channels;
 using DraftModels;
 using Enums;
@@ -33,12 +34,16 @@ public record Match(string Id, Session[] Players, QueueRequest Request)
 public record Game(Session[] Players, GameState State)
 {
     public Dictionary<long, GameResultSelection> Reports { get; } = new();
+    /// <summary>The heroes each player picked in the heroes draft, the first user's first.</summary>
+    public List<HeroType>[] PickedHeroes { get; } = [new(), new()];
 }
 
 public class Lobby(Users users, ILogger<Lobby> logger)
 {
     /// <summary>How long a match offer waits for both answers (the client counts down 30 s).</summary>
     private static readonly TimeSpan matchTimeout = TimeSpan.FromSeconds(30);
+    /// <summary>How long a game is played before the players are asked for its result.</summary>
+    private static readonly TimeSpan resultDelay = TimeSpan.FromSeconds(5);
     private const long ratingStep = 25;
 
     private static readonly IReadOnlyList<CastleType> castles = CastleTypeExtensions.AllCastleTypes;
@@ -203,6 +208,7 @@ public class Lobby(Users users, ILogger<Lobby> logger)
         matches.Remove(match.Id);
         foreach (var player in match.Players)
         {
+            player.Send(new ResponseMessage { MatchCanceled = new Common.Empty() });
             if (player == decliner)
             {
                 player.Queued = null;
@@ -210,7 +216,6 @@ public class Lobby(Users users, ILogger<Lobby> logger)
                 continue;
             }
 
-            player.Send(new ResponseMessage { MatchCanceled = new Common.Empty() });
             if (decliner == null && !match.Accepted.Contains(player))
             {
                 player.Queued = null;
@@ -258,14 +263,15 @@ public class Lobby(Users users, ILogger<Lobby> logger)
     }
 
     /// <summary>
-    /// One step per selection: both votes lead to the stage of the draft type voted (the first
-    /// user's vote where they differ), any selection of that stage to InProgress, the first result
-    /// report to WaitingForResult, and two equal reports to Finished. A selection that doesn't
-    /// fit the game's status is ignored.
+    /// Both votes lead to the stage of the draft type voted (the first user's vote where they
+    /// differ), the stage's turns to InProgress, which goes on to WaitingForResult by itself or on
+    /// the first result report, and two equal reports to Finished. A selection that doesn't fit the
+    /// game's status, or a stage's turn by the other player, is ignored.
     /// </summary>
     private void Select(Session session, Game game, UserSelection selection)
     {
         var state = game.State;
+        var status = state.Status;
         var user = state.FirstUser.UserId == session.User.Id ? state.FirstUser : state.SecondUser;
         switch (selection.MessageCase)
         {
@@ -311,26 +317,235 @@ public class Lobby(Users users, ILogger<Lobby> logger)
                 break;
             case not (Case.None or Case.DraftType or Case.GameResultSelection)
                 when state.Status is GameStatus.PickBanVote or GameStatus.BargainingVote or GameStatus.StrikeoutVote:
-                if (selection.MessageCase == Case.PickedCastle)
+                if (ActiveUserId(state) != user.UserId || !Draft(game, user, selection))
                 {
-                    user.CastleType = selection.PickedCastle;
+                    return;
                 }
-                else if (selection.MessageCase == Case.PickedHero)
-                {
-                    user.HeroType = selection.PickedHero;
-                }
-
-                state.Status = GameStatus.InProgress;
                 break;
             default:
                 return;
+        }
+
+        if (state.Status == GameStatus.InProgress && status != GameStatus.InProgress)
+        {
+            AwaitResult(game);
         }
 
         SendState(game);
     }
 
     /// <summary>
-    /// Fills the model of the draft type from the castle list, the first user acting first. The
+    /// A few seconds into the game, unless a report came first, the players are asked for its result.
+    /// </summary>
+    private void AwaitResult(Game game)
+    {
+        _ = Task.Delay(resultDelay).ContinueWith(_ =>
+        {
+            lock (gate)
+            {
+                if (game.State.Status == GameStatus.InProgress)
+                {
+                    game.State.Status = GameStatus.WaitingForResult;
+                    SendState(game);
+                }
+            }
+        });
+    }
+
+    private static long? ActiveUserId(GameState state) => state.StrikingModel?.ActiveUserId ?? state.HeroesDraftModel?.ActiveUserId
+        ?? state.PickBanModel?.ActiveUserId ?? state.StrikeoutModel?.ActiveUserId ?? state.BargainingModel?.ActiveUserId;
+
+    /// <summary>
+    /// A turn of the stage, after which the other player acts; false, with nothing changed, for a
+    /// selection that doesn't fit the stage. The last turn sets the players' castles (and heroes,
+    /// where drafted) from what was chosen and the status to InProgress.
+    /// </summary>
+    private static bool Draft(Game game, UserModel user, UserSelection selection)
+    {
+        var state = game.State;
+        var opponent = user.IsFirstUser ? state.SecondUser : state.FirstUser;
+        return selection.MessageCase switch
+        {
+            Case.PickedCastle or Case.BannedCastle when state.PickBanModel != null => PickBan(state, user, opponent, selection),
+            Case.PickedHero or Case.BannedMatchUp when state.HeroesDraftModel != null => HeroesDraft(game, user, opponent, selection),
+            Case.BannedPairId when state.StrikeoutModel != null && state.StrikingModel == null => Strikeout(state, opponent, selection.BannedPairId),
+            Case.BannedCreatures when state.StrikingModel != null => Striking(state, user, opponent, selection.BannedCreatures),
+            Case.PickedCreatures or Case.BannedCreatures when state.BargainingModel != null => Bargaining(state, user, opponent, selection),
+            _ => false
+        };
+    }
+
+    /// <summary>
+    /// Picks from the pool while more than two of its castles are enabled (the client's rule), then
+    /// one ban each of a castle the opponent picked; each player plays the first castle left.
+    /// </summary>
+    private static bool PickBan(GameState state, UserModel user, UserModel opponent, UserSelection selection)
+    {
+        var model = state.PickBanModel;
+        var isPickStage = model.CastlesPool.Count(e => e.IsEnabled) > 2;
+        var castle = selection.MessageCase == Case.PickedCastle
+            ? model.CastlesPool.FirstOrDefault(e => isPickStage && e.IsEnabled && e.CastleType == selection.PickedCastle)
+            : (user.IsFirstUser ? model.SecondUserSelection : model.FirstUserSelection)
+                .FirstOrDefault(e => !isPickStage && e.IsEnabled && e.CastleType == selection.BannedCastle);
+        if (castle == null)
+        {
+            return false;
+        }
+
+        castle.IsEnabled = false;
+        if (isPickStage)
+        {
+            (user.IsFirstUser ? model.FirstUserSelection : model.SecondUserSelection).Add(new CastleModel { CastleType = castle.CastleType, IsEnabled = true });
+        }
+
+        model.ActiveUserId = opponent.UserId;
+        if (model.FirstUserSelection.Any(e => !e.IsEnabled) && model.SecondUserSelection.Any(e => !e.IsEnabled))
+        {
+            Play(state, model.FirstUserSelection.First(e => e.IsEnabled).CastleType, model.SecondUserSelection.First(e => e.IsEnabled).CastleType);
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// Two heroes picked each give the four match-ups of a first user's hero and a second user's;
+    /// after one ban each the first match-up left is played.
+    /// </summary>
+    private static bool HeroesDraft(Game game, UserModel user, UserModel opponent, UserSelection selection)
+    {
+        var model = game.State.HeroesDraftModel;
+        if (selection.MessageCase == Case.PickedHero)
+        {
+            var hero = model.HeroesPool.FirstOrDefault(e => !model.PickStageIsFinished && e.IsEnabled && e.HeroType == selection.PickedHero);
+            if (hero == null)
+            {
+                return false;
+            }
+
+            hero.IsEnabled = false;
+            game.PickedHeroes[user.IsFirstUser ? 0 : 1].Add(hero.HeroType);
+            model.PickStageIsFinished = game.PickedHeroes.All(e => e.Count == 2);
+            if (model.PickStageIsFinished)
+            {
+                model.MatchUps.AddRange(game.PickedHeroes[0].SelectMany(first => game.PickedHeroes[1]
+                    .Select(second => new HeroesMatchUpModel { FirstHero = first, SecondHero = second, IsEnabled = true })));
+            }
+        }
+        else
+        {
+            var matchUp = model.MatchUps.FirstOrDefault(e => e.IsEnabled && e.FirstHero == selection.BannedMatchUp.FirstHero
+                                                             && e.SecondHero == selection.BannedMatchUp.SecondHero);
+            if (matchUp == null)
+            {
+                return false;
+            }
+
+            matchUp.IsEnabled = false;
+            if (model.MatchUps.Count(e => !e.IsEnabled) == 2)
+            {
+                var played = model.MatchUps.First(e => e.IsEnabled);
+                game.State.FirstUser.HeroType = played.FirstHero;
+                game.State.SecondUser.HeroType = played.SecondHero;
+                Play(game.State, played.FirstHero.GetCastleType(), played.SecondHero.GetCastleType());
+            }
+        }
+
+        model.ActiveUserId = opponent.UserId;
+        return true;
+    }
+
+    /// <summary>
+    /// After one pair banned each, the creature striking of files.json's creatures follows.
+    /// </summary>
+    private static bool Strikeout(GameState state, UserModel opponent, long pairId)
+    {
+        var model = state.StrikeoutModel;
+        var pair = model.Pairs.FirstOrDefault(e => !e.IsBanned && e.Number == pairId);
+        if (pair == null)
+        {
+            return false;
+        }
+
+        pair.IsBanned = true;
+        model.ActiveUserId = opponent.UserId;
+        if (model.Pairs.Count(e => e.IsBanned) == 2)
+        {
+            state.StrikingModel = new StrikingModel { ActiveUserId = opponent.UserId };
+            state.StrikingModel.Creatures.AddRange(FileGrpcService.Data.Creatures.Select(e => new StrikingCreatureModel
+            {
+                IsEnabled = true, CreatureType = e.CreatureType, CreatureName = e.CreatureName, ImageName = e.ImageName, Level = e.Level
+            }));
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// The struck creatures are disabled and join the striker's selection; after one strike each
+    /// the castles of the first pair not banned are played.
+    /// </summary>
+    private static bool Striking(GameState state, UserModel user, UserModel opponent, CreatureSelection selection)
+    {
+        var model = state.StrikingModel;
+        var struck = model.Creatures.Where(e => e.IsEnabled && selection.CreatureTypes.Contains(e.CreatureType)).ToList();
+        if (struck.Count == 0)
+        {
+            return false;
+        }
+
+        struck.ForEach(e => e.IsEnabled = false);
+        (user.IsFirstUser ? model.FirstUserSelection : model.SecondUserSelection).AddRange(struck.Select(e => e.Clone()));
+        model.ActiveUserId = opponent.UserId;
+        if (model.FirstUserSelection.Count > 0 && model.SecondUserSelection.Count > 0)
+        {
+            var pair = state.StrikeoutModel.Pairs.First(e => !e.IsBanned);
+            Play(state, pair.FirstCastle, pair.SecondCastle);
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// Creatures chosen from the player's allowed list move to the player's pickable list, or,
+    /// banned, to the opponent's banned list; after one pick and one ban each the bargaining is
+    /// finished and each player plays the castle of their side.
+    /// </summary>
+    private static bool Bargaining(GameState state, UserModel user, UserModel opponent, UserSelection selection)
+    {
+        var model = state.BargainingModel;
+        var allowed = user.IsFirstUser ? model.FirstUserAllowedCreatures : model.SecondUserAllowedCreatures;
+        var creatureTypes = (selection.PickedCreatures ?? selection.BannedCreatures).CreatureTypes;
+        var chosen = allowed.Where(e => creatureTypes.Contains(e.Creature.CreatureType)).ToList();
+        if (model.IsFinished || chosen.Count == 0)
+        {
+            return false;
+        }
+
+        chosen.ForEach(e => allowed.Remove(e));
+        (selection.MessageCase == Case.PickedCreatures
+            ? user.IsFirstUser ? model.FirstUserPickableCreatures : model.SecondUserPickableCreatures
+            : user.IsFirstUser ? model.SecondUserBannedCreatures : model.FirstUserBannedCreatures).AddRange(chosen);
+        model.ActiveUserId = opponent.UserId;
+        model.IsFinished = new[] { model.FirstUserPickableCreatures, model.SecondUserPickableCreatures,
+            model.FirstUserBannedCreatures, model.SecondUserBannedCreatures }.All(e => e.Count > 0);
+        if (model.IsFinished)
+        {
+            Play(state, model.FirstCastle, model.SecondCastle);
+        }
+
+        return true;
+    }
+
+    private static void Play(GameState state, CastleType firstUserCastle, CastleType secondUserCastle)
+    {
+        state.FirstUser.CastleType = firstUserCastle;
+        state.SecondUser.CastleType = secondUserCastle;
+        state.Status = GameStatus.InProgress;
+    }
+
+    /// <summary>
+    /// Fills the model of the draft type from the castle list (and files.json's creatures for the
+    /// bargaining), the first user acting first. The
     /// heroes draft, which has no status of its own, is shown with PickBanVote; a full random
     /// draw gives each player a castle and starts the game.
     /// </summary>
@@ -345,7 +560,7 @@ public class Lobby(Users users, ILogger<Lobby> logger)
             case DraftType.PickBan:
                 state.Status = GameStatus.PickBanVote;
                 state.PickBanModel = new PickBanModel { ActiveUserId = activeUserId };
-                state.PickBanModel.CastlesPool.AddRange(castles.Select(e => new CastleModel { CastleType = e, IsEnabled = true }));
+                state.PickBanModel.CastlesPool.AddRange(shuffled.Take(6).Select(e => new CastleModel { CastleType = e, IsEnabled = true }));
                 break;
             case DraftType.Bargaining:
                 state.Status = GameStatus.BargainingVote;
@@ -354,6 +569,9 @@ public class Lobby(Users users, ILogger<Lobby> logger)
                     FirstCastle = shuffled[0], SecondCastle = shuffled[1], TargetCastle = shuffled[0],
                     ActiveUserId = activeUserId, IsStarted = true
                 };
+                var creatures = FileGrpcService.Data.Creatures.Select(e => new BargainingCreatureModel { IsSelectable = true, Creature = e }).ToList();
+                state.BargainingModel.FirstUserAllowedCreatures.AddRange(creatures);
+                state.BargainingModel.SecondUserAllowedCreatures.AddRange(creatures.Select(e => e.Clone()));
                 break;
             case DraftType.Strikeout:
                 state.Status = GameStatus.StrikeoutVote;
@@ -370,9 +588,7 @@ public class Lobby(Users users, ILogger<Lobby> logger)
                     .Select(e => new HeroModel { HeroType = e, IsEnabled = true }));
                 break;
             default:
-                state.Status = GameStatus.InProgress;
-                state.FirstUser.CastleType = shuffled[0];
-                state.SecondUser.CastleType = shuffled[1];
+                Play(state, shuffled[0], shuffled[1]);
                 break;
         }
     }
