@@ -200,8 +200,8 @@ public class Lobby(Users users, ILogger<Lobby> logger)
     }
 
     /// <summary>
-    /// The decliner, or on a timeout whoever did not accept, leaves the search; the others are
-    /// queued again.
+    /// Every player is told that the match is canceled. The decliner, or on a timeout whoever did
+    /// not accept, leaves the search; the others are queued again.
     /// </summary>
     private void CancelMatch(Match match, Session decliner)
     {
