@@ -545,9 +545,8 @@ public class Lobby(Users users, ILogger<Lobby> logger)
 
     /// <summary>
     /// Fills the model of the draft type from the castle list (and files.json's creatures for the
-    /// bargaining), the first user acting first. The
-    /// heroes draft, which has no status of its own, is shown with PickBanVote; a full random
-    /// draw gives each player a castle and starts the game.
+    /// bargaining), the first user acting first. The heroes draft, which has no status of its own,
+    /// is shown with PickBanVote; a full random draw gives each player a castle and starts the game.
     /// </summary>
     private static void EnterStage(GameState state, DraftType draftType)
     {
