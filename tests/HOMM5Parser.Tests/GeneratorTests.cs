@@ -34,6 +34,7 @@ public class GeneratorTests : IClassFixture<StartRun>
 
         var peasant = Read("X1T1G0.txt");
         Assert.Contains("Peasant:\n<color=#FFC0CB>Нападение: 2*\nЗащита: 1\nУрон: 1 - 2\n", peasant);
+        Assert.Contains("Imp:\n<color=#FFC0CB>Нападение: 4\nЗащита: 1\n", Read("X2T1G0.txt"));
         Assert.Contains("large_creature, caster\n    \n<color=#008080>Заклинания:\n<color=#FFC0CB>Magic Arrow (Базовый)", Read("NWLF.txt"));
     }
 

@@ -83,6 +83,7 @@ public class ParsingTests
         Assert.Equal("About Logistics.", logistics.Descs[0]);
         Assert.Equal(("HERO_SKILL_LOGISTICS", "SKILLTYPE_STANDART_PERK"), (scouting.BasicSkill, scouting.SkillType));
         Assert.Equal(("HERO_CLASS_KNIGHT", "HERO_PERK_PATHFINDING"), (scouting.Dependencies[0].Class, scouting.Dependencies[0].dependenciesIDs[0]));
+        Assert.Empty(Assert.Single(skills, s => s.Id == "HERO_SKILL_NONE").Icons);
     }
 
     [Fact]

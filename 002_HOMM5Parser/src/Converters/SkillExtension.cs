@@ -25,7 +25,7 @@ namespace HOMM5.Parser.Converters
             if (source.Texture != null)
             {
                 // With more than two textures, every non-empty reference is loaded. With one or
-                // two, only the last entry is used.
+                // two, only the last entry is used, when it has a reference.
                 if (source.Texture.Count > 2)
                 {
                     foreach(var textureRef in source.Texture.Where(textureRef => !(textureRef.href is null or "")))
@@ -43,7 +43,7 @@ namespace HOMM5.Parser.Converters
                         }
                     }
                 }
-                else if (source.Texture.Count > 0)
+                else if (source.Texture.Count > 0 && !(source.Texture.Last().href is null or ""))
                 {
                     var icon = CommonGenerators.ImageFileFromKey(source.Texture.Last().href.Replace(XmlConstants.TextureXPointer, default(string)!), database, additionalData.Container);
 

@@ -14,10 +14,10 @@ public class CreatureInfoGenerator
     {
         { TownType.TOWN_NO_TYPE, "#008080" }, //NEUTRAL
         { TownType.TOWN_HEAVEN, "#008080" }, // HAVEN
-        { TownType.TOWN_INFERNO, "f04800" }, // INFERNO
+        { TownType.TOWN_INFERNO, "#f04800" }, // INFERNO
         { TownType.TOWN_NECROMANCY, "#808000" }, // NECROMANCY
         { TownType.TOWN_PRESERVE, "#00FF00" }, // ELVES
-        { TownType.TOWN_DUNGEON, "7800f0" }, // DUNGEON
+        { TownType.TOWN_DUNGEON, "#7800f0" }, // DUNGEON
         { TownType.TOWN_ACADEMY, "#008080" },
         { TownType.TOWN_FORTRESS, "#008080" },
         { TownType.TOWN_STRONGHOLD, "#FF0000" } // BARBARIAN
@@ -81,11 +81,12 @@ public class CreatureInfoGenerator
         using var archive = new ZipArchive(file, ZipArchiveMode.Create);
         foreach (var creature in creatures)
         {
-            var vanillaCreature = vanillaCreatures.Find(cr => cr.GameId == creature.GameId);
+            // A creature that the vanilla game lacks is compared with itself, so nothing is marked.
+            var vanillaCreature = vanillaCreatures.Find(cr => cr.GameId == creature.GameId) ?? creature;
             var fileName = GenerateFileName(creature);
             var creatureInfo = GenerateCreatureInfo(creature, vanillaCreature);
 
-            if (creature.GameId == "CREATURE_UNKNOWN")
+            if (creature.GameId == "CREATURE_UNKNOWN" || fileName == null)
             {
                 continue;
             }
