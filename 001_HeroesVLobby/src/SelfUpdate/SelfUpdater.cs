@@ -79,7 +79,10 @@ internal static class SelfUpdater
                     DialogManager.Error("Fatal error",
                         AppLocalization.ClientQueryString("CLIENT/UPDATES/UPDATING_ERROR") + ex.Message,
                         NativeDialogButtons.Accept);
-                    Directory.Delete(PathHelper.GetClientPathFor("temp"), true);
+                    if (Directory.Exists(PathHelper.GetClientPathFor("temp")))
+                    {
+                        Directory.Delete(PathHelper.GetClientPathFor("temp"), true);
+                    }
                     return false;
                 }
 
@@ -218,6 +221,7 @@ internal static class SelfUpdater
                                 {
                                     process.StartInfo = processInfoUninstall;
                                     process.Start();
+                                    await process.WaitForExitAsync();
                                 }
                             }
 
@@ -235,7 +239,7 @@ internal static class SelfUpdater
                             {
                                 process.StartInfo = processInfo;
                                 process.Start();
-                                await Task.Delay(TimeSpan.FromMinutes(1));
+                                await process.WaitForExitAsync();
                             }
                         }
 
@@ -276,7 +280,12 @@ internal static class SelfUpdater
         {
             DialogManager.Error(AppLocalization.ClientQueryString("CLIENT/UPDATES/UNZIPING_ERROR"), ex.Message,
                 NativeDialogButtons.Accept);
-            Directory.Delete(directory, true);
+            if (Directory.Exists(directory))
+            {
+                Directory.Delete(directory, true);
+            }
+            // The folder is gone, so the file counts as not installed and the next update extracts it again.
+            localLocalFile.Version = 0;
             return false;
         }
     }
