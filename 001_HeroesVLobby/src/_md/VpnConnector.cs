@@ -123,8 +123,9 @@ namespace HeroesVLobby.Сmd
 
             token.Cancel();
 
-            // If polling has not finished, one final IsConnected check decides the result.
-            var completedTask = checkConnectionTask.IsCompleted ? checkConnectionTask.Result : await IsConnected();
+            // If polling has not finished with a result (or was cancelled in its delay), one final
+            // IsConnected check decides the result.
+            var completedTask = checkConnectionTask.IsCompletedSuccessfully ? checkConnectionTask.Result : await IsConnected();
         
             ExecuteCmdCommand(cmd => cmd.StopWindowsService());
 
@@ -200,6 +201,7 @@ namespace HeroesVLobby.Сmd
 
         private async Task InitializeVpnCmd()
         {
+            vpnCmd?.Dispose();
             vpnCmd = new Process();
             vpnCmd.StartInfo.FileName = PathHelper.VpnCmdExe;
             vpnCmd.StartInfo.StandardInputEncoding = encoding;
