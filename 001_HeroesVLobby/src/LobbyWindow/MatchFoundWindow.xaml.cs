@@ -119,13 +119,13 @@ public partial class MatchFoundWindow : Window
 
     private void SetTime(object sender, EventArgs e)
     {
-        TimeLabel.Text = $"{time:mm} : {time:ss}";
         if (time.TotalSeconds == 0)
         {
             return;
         }
 
         time = time.Add(TimeSpan.FromSeconds(-1));
+        TimeLabel.Text = $"{time:mm} : {time:ss}";
     }
 
     private void CloseEvent(object sender, EventArgs e)

@@ -7,11 +7,6 @@ namespace HeroesVLobby.ValidationRules
 {
     public class EmailRule : ValidationRule
     {
-        /// <summary>
-        /// This is shared by all instances. IsValid is false unless the most recent Validate call
-        /// succeeded.
-        /// </summary>
-        private static bool lastRung;
         private static readonly Regex regex = new Regex(
             "^([\\w\\.\\-]+)" +
             "@" +
@@ -21,8 +16,6 @@ namespace HeroesVLobby.ValidationRules
         public override ValidationResult Validate(object value, CultureInfo cultureInfo)
         {
             var match = regex.Match(value.ToString());
-
-            lastRung = match.Success;
 
             if (!match.Success)
             {
@@ -34,7 +27,7 @@ namespace HeroesVLobby.ValidationRules
 
         public static bool IsValid(string value)
         {
-            return value is not null && regex.Match(value).Success && lastRung;
+            return value is not null && regex.Match(value).Success;
         }
     }
 }

@@ -39,8 +39,7 @@ public class NormalSearchStore
         // version.
         IsAmountOfPlayersSelectorEnabled = new Prop<bool> { Value = false };
 
-        // The saved count only lasts until the first FillAmountOfPlayers call, which resets the
-        // selection to the first allowed count.
+        // FillAmountOfPlayers keeps the saved count where the chosen version allows it.
         SelectedAmountOfPlayers = new Prop<AmountOfPlayers?>
             { Value = KernelHelper.UserSettings.SearchTabSelection?.AmountOfPlayers };
         GameVersionDirectories = new ObservableCollection<GameVersionDirectory>();
@@ -107,8 +106,9 @@ public class NormalSearchStore
 
     /// <summary>
     /// Does nothing when no version is selected, and the previous list is kept. The listed versions
-    /// allow 2, 3 or 4 players and every other version allows only 2. The selector is enabled only
-    /// when there is more than one choice.
+    /// allow 2, 3 or 4 players and every other version allows only 2. The saved count is kept if
+    /// allowed, otherwise the first one is taken. The selector is enabled only when there is more
+    /// than one choice.
     /// </summary>
     private void FillAmountOfPlayers()
     {
@@ -133,7 +133,10 @@ public class NormalSearchStore
         }
 
         IsAmountOfPlayersSelectorEnabled.Value = AmountOfPlayers.Count > 1;
-        SelectedAmountOfPlayers.Value = AmountOfPlayers.FirstOrDefault();
+        AmountOfPlayers? savedAmountOfPlayers = KernelHelper.UserSettings.SearchTabSelection?.AmountOfPlayers;
+        SelectedAmountOfPlayers.Value = savedAmountOfPlayers.HasValue && AmountOfPlayers.Contains(savedAmountOfPlayers.Value)
+            ? savedAmountOfPlayers
+            : AmountOfPlayers.FirstOrDefault();
     }
 
     /// <summary>
