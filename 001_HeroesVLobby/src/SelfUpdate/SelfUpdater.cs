@@ -79,9 +79,10 @@ internal static class SelfUpdater
                     DialogManager.Error("Fatal error",
                         AppLocalization.ClientQueryString("CLIENT/UPDATES/UPDATING_ERROR") + ex.Message,
                         NativeDialogButtons.Accept);
-                    if (Directory.Exists(PathHelper.GetClientPathFor("temp")))
+                    var tempPath = PathHelper.GetClientPathFor("temp");
+                    if (Directory.Exists(tempPath))
                     {
-                        Directory.Delete(PathHelper.GetClientPathFor("temp"), true);
+                        Directory.Delete(tempPath, true);
                     }
                     return false;
                 }
